@@ -62,8 +62,8 @@ public class HUD : MonoBehaviour {
 			cage.Rotate(0, 00, -animateCageBy);
 		}
 
-		// Each refill calls this again, which schedules another countdown chain alongside the
-		// running one.
+		// Each refill calls this again: the running countdown chain is replaced, not doubled.
+		CancelInvoke("timeCountDown");
 		Invoke("timeCountDown", 0.1f);
 	}
 
