@@ -27,7 +27,7 @@ public class HUD : MonoBehaviour {
 		cage = GameObject.FindGameObjectWithTag("Cage").transform;
 
 		if(gameObject.name.Equals("HomeBTN")){
-			GA.API.Design.NewEvent("Store:Open");
+			GA.API.Design.NewEvent("PlayArea:Start");
 			UserPrefs.fuelRefillPercent=1;
 			InstantiateInvokeMethod();
 		}

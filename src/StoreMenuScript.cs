@@ -30,7 +30,7 @@ public class StoreMenuScript : MonoBehaviour {
 	void Start () {
 
 		if(gameObject.name.Equals("CoinsLabel")){
-			GA.API.Design.NewEvent("PlayArea:Start");
+			GA.API.Design.NewEvent("Store:Open");
 			coinsLabel = gameObject;
 			setCoinsLabel();
 		}else if(gameObject.name.Equals("Panel1")){
@@ -142,8 +142,8 @@ public class StoreMenuScript : MonoBehaviour {
 		if(UserPrefs.isCoinsNeedsToUpdate){
 			setCoinsLabel();
 		}		
-		//poll if back to be clicked
-		if(Input.GetKeyDown(KeyCode.Escape)) {
+		//poll if back to be clicked, on BackBTN alone so one press acts once
+		if(gameObject.name.Equals("BackBTN") && Input.GetKeyDown(KeyCode.Escape)) {
 			Debug.Log("BackBTN");
 			iTween.MoveTo(panel1,iTween.Hash("position",new Vector3(0,1000,0),"islocal",true,"time",2f));
 			iTween.MoveTo(panel2,iTween.Hash("position",new Vector3(0,1000,0),"islocal",true,"time",2f));

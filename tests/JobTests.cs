@@ -226,6 +226,13 @@ public class JobTests {
 		Assert.Equal(1, count("Destroy SubMenu"));
 	}
 
+	[Fact]
+	public void escapeLeavesTheStoreOnce(){
+		run("set gameState OutOfFuel", "key Escape", "wait 1");
+		Assert.Equal(1, count("Instantiate OutOfFuelMenu"));
+		Assert.Equal(1, count("GA event PlayArea:LevelTimeUp:Store"));
+		Assert.Equal(1, count("Destroy SubMenu"));
+	}
 
 	[Fact]
 	public void unpaidPurchaseChangesNothing(){
@@ -295,4 +302,16 @@ public class JobTests {
 		Assert.Equal(1, count("Destroy WaitMenu"));
 	}
 
+	[Fact]
+	public void levelStartAndStoreOpenSendTheirOwnEvents(){
+		new GameObject("HomeBTN").AddComponent<HUD>();
+		Engine.frame();
+		Assert.Equal(1, count("GA event PlayArea:Start"));
+		Assert.Equal(0, count("GA event Store:Open"));
+		GameObject label = new GameObject("CoinsLabel");
+		label.AddComponent<UILabel>();
+		label.AddComponent<StoreMenuScript>();
+		Engine.frame();
+		Assert.Equal(1, count("GA event Store:Open"));
+	}
 }
