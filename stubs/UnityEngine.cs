@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's API (UnityEngine): only the members that the game's scripts
 // call. Nothing is drawn or heard; what a player would see is printed, a line each. The frame
 // loop that drives it is Engine, beside this file.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
