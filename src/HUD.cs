@@ -8,7 +8,7 @@ public class HUD : MonoBehaviour {
 
 	private Transform cage;
 	private float timeLeft;
-	private float perSecondAnageChange;
+	private float perTickAngleChange;
 	//parking lot indicator comp
 	private UISlider parkingIndicator;
 	private UIPanel indicatorPanel;
@@ -50,7 +50,7 @@ public class HUD : MonoBehaviour {
 
 		//spin speed of indicator image is adjusted every 0.1 secs so diveding time by 1/10 per sec(which is scripted in invoke method)
 		float animateCageBy = 165*UserPrefs.fuelRefillPercent;
-		perSecondAnageChange = animateCageBy/timeLeft/10;
+		perTickAngleChange = animateCageBy/timeLeft/10;
 		//adjust fuel indicator
 		if(UserPrefs.fuelRefillPercent>=1){
 			// Needle is wound back by the full sweep; the tick rotations in timeCountDown return
@@ -89,7 +89,7 @@ public class HUD : MonoBehaviour {
 
 			}else{
 				//only need to animate when timer is on and conditions are reusable
-				cage.Rotate(0, 00, perSecondAnageChange);
+				cage.Rotate(0, 00, perTickAngleChange);
 			}
 		}
 		//keep timer running to update when user is back to core game
