@@ -55,11 +55,11 @@ public class HUD : MonoBehaviour {
 		if(UserPrefs.fuelRefillPercent>=1){
 			// Needle is wound back by the full sweep; the tick rotations in timeCountDown return
 			// it to its start as fuel runs out.
-			cage.Rotate(0, 00, -animateCageBy);
+			cage.Rotate(0, 0, -animateCageBy);
 		}else if(UserPrefs.fuelRefillPercent>=0.75f){
-			cage.Rotate(0, 00, -animateCageBy);
+			cage.Rotate(0, 0, -animateCageBy);
 		}else{
-			cage.Rotate(0, 00, -animateCageBy);
+			cage.Rotate(0, 0, -animateCageBy);
 		}
 
 		// Each refill calls this again: the running countdown chain is replaced, not doubled.
@@ -89,7 +89,7 @@ public class HUD : MonoBehaviour {
 
 			}else{
 				//only need to animate when timer is on and conditions are reusable
-				cage.Rotate(0, 00, perTickAngleChange);
+				cage.Rotate(0, 0, perTickAngleChange);
 			}
 		}
 		//keep timer running to update when user is back to core game
