@@ -22,7 +22,7 @@ public class StoreMenuScript : MonoBehaviour {
 	private void setCoinsLabel(){
 		
 		//set updated coins
-		coinsLabel.GetComponent<UILabel>().text = string.Empty+UserPrefs.totalCoins+string.Empty;
+		coinsLabel.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
 	}
 	/// <summary>
 	/// Attech script on game object loading to scene
